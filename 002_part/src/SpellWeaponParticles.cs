@@ -1,0 +1,57 @@
+using UnityEngine;
+
+public class SpellWeaponParticles : MonoBehaviour {
+
+	static SpellWeaponParticles _instance;
+	ParticleSystem ps;
+
+	public static SpellWeaponParticles Instance {
+		get {
+			if (_instance == null)
+				_instance = GameObject.FindObjectOfType<SpellWeaponParticles> ();
+			return _instance;
+		}
+	}
+
+	public void ChangeWeaponTo(Weapon w) {
+		bool shouldShow = SpellController.Instance.isEnchanted;
+
+		if (w.itemType == Item.ItemType.Pistol) {
+			shouldShow = false;
+		}
+
+		if (!ps) {
+			ps = GetComponent<ParticleSystem> ();
+		}
+
+		var emission = ps.emission;
+
+		emission.enabled = shouldShow;
+
+		MeshFilter m = w.weaponObject.GetComponentInChildren<MeshFilter> ();
+
+		Mesh meshToUse;
+		// Skinned weapons lack a MeshFilter, so fall back to the skinned shared mesh.
+		if (!m) {
+			meshToUse = w.weaponObject.GetComponentInChildren<SkinnedMeshRenderer> ().sharedMesh;
+		} else {
+			meshToUse = m.mesh;
+		}
+
+		var shape = ps.shape;
+		shape.mesh = meshToUse;
+		// Fast-forwards 100 seconds so particles already cover the new mesh.
+		ps.Simulate (100f);
+
+		transform.SetParent (w.weaponObject.transform);
+
+		// Zero local transform aligns the emitter with the mesh it samples.
+		transform.localPosition = Vector3.zero;
+		transform.localRotation = Quaternion.identity;
+		transform.localScale = Vector3.one;
+
+		gameObject.SetActive (false);
+		gameObject.SetActive (true);
+
+	}
+}
