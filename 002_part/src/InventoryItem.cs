@@ -182,6 +182,9 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
 
     public void OnBeginDrag(PointerEventData eventData)
     {
+        if (!canDrag) return;
+        itemBeingDragged = this;
+        StartCoroutine(PrepareToDrag());
     }
 
 
@@ -197,6 +200,7 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
     {
         startPosition = transform.position;
         startParent = transform.parent;
+        transform.SetParent(floatingParent);
 
         // With raycasts off, drop targets under the item receive the pointer events.
         canvasGroup.blocksRaycasts = false;
@@ -205,10 +209,15 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
 
     public void OnDrag(PointerEventData eventData)
     {
+        if (canDrag) transform.position = eventData.position;
     }
 
     public void OnEndDrag(PointerEventData eventData)
     {
+        if (!canDrag) return;
+        canvasGroup.blocksRaycasts = true;
+        transform.SetParent(startParent);
+        transform.position = startPosition;
     }
 
 

@@ -16,7 +16,7 @@ public class SpellWeaponParticles : MonoBehaviour {
 	public void ChangeWeaponTo(Weapon w) {
 		bool shouldShow = SpellController.Instance.isEnchanted;
 
-		if (w.itemType == Item.ItemType.Pistol) {
+		if (w.itemType == ItemType.Pistol) {
 			shouldShow = false;
 		}
 

@@ -1,0 +1,4 @@
+public partial class cameraMove
+{
+    public float rSpeed, mSpeed, X, Y;
+}
