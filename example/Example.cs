@@ -38,7 +38,7 @@ public static class Example
     static Weapon Weapon(ItemType type, GameObject hand, float durability)
     {
         var g = Obj(type.ToString(), hand, type == Axe);
-        Add<MeshFilter>("Mesh", g).mesh = new Mesh { name = type + " mesh" };
+        Add<MeshFilter>("Mesh", g).sharedMesh = new Mesh { name = type + " mesh" };
         return new Weapon { itemType = type, weaponName = type.ToString(), weaponObject = g, Durability = durability, DurabilityMax = 100 };
     }
 

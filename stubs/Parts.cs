@@ -36,7 +36,7 @@ public class WaitForEndOfFrame { }
 
 public class Sprite : Object { }
 public class Mesh : Object { }
-public class MeshFilter : Component { public Mesh mesh; }
+public class MeshFilter : Component { public Mesh sharedMesh; }
 public class SkinnedMeshRenderer : Behaviour { public Mesh sharedMesh; }
 public class Collider : Component { }
 public class Canvas : Behaviour { }

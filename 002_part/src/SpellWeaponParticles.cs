@@ -35,7 +35,7 @@ public class SpellWeaponParticles : MonoBehaviour {
 		if (!m) {
 			meshToUse = w.weaponObject.GetComponentInChildren<SkinnedMeshRenderer> ().sharedMesh;
 		} else {
-			meshToUse = m.mesh;
+			meshToUse = m.sharedMesh;
 		}
 
 		var shape = ps.shape;
