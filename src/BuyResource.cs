@@ -26,12 +26,12 @@ public class BuyResource : MonoBehaviour
     public void BuyR () {
         // With too few points nothing happens and no message is logged.
         if (gc.scores >= cost) {
-            bool pos = false;
+            bool fits = false;
             // A purchase fits if a free slot remains or, when the inventory is full, the backpack
             // already holds this item type.
-            if (GameController.Instance.playerData.InventorySize < GameController.Instance.playerData.InventoryMaxSize) pos = true;
-            else if (InventoryBackpack.Instance.HaveItem(itemt)) pos = true;
-			if(pos) {
+            if (GameController.Instance.playerData.InventorySize < GameController.Instance.playerData.InventoryMaxSize) fits = true;
+            else if (InventoryBackpack.Instance.HaveItem(itemt)) fits = true;
+			if(fits) {
                 gc.LootTheItem(itemt, count, false);
 		        gc.scores -= cost;
                 LANRIDORFlurry.Instance.pSetEventKeyVal("Buy Item", itemt.ToString());

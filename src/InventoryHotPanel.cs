@@ -109,8 +109,8 @@ public class InventoryHotPanel : InventoryPanel
                 item.gameObject.name = stats.itemName + item.gameObject.name;
                 // The icon is the first Image below the root, because UpdateItems toggles the
                 // root's own Image.
-                var imgg = item.GetComponentsInChildren<Image>().First((img) => img.gameObject != item.gameObject);
-                imgg.sprite = stats.inventoryItemSprite;
+                var icon = item.GetComponentsInChildren<Image>().First((img) => img.gameObject != item.gameObject);
+                icon.sprite = stats.inventoryItemSprite;
                 item.itemStats = stats;
                 AddItemButton(item);
             }

@@ -133,9 +133,9 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
             // found.
             if (_floatingParent == null)
             {
-                Canvas can = FindObjectOfType<Canvas>();
+                Canvas canvas = FindObjectOfType<Canvas>();
                 GameObject parent = new GameObject("floatingParent");
-                parent.transform.SetParent(can.transform, false);
+                parent.transform.SetParent(canvas.transform, false);
                 _floatingParent = parent.transform;
             }
 
@@ -156,8 +156,8 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
             int num = GameController.Instance.weaponController.GetNumber(itemStats.type);
             if (num >= 0) {
                 durabilityBar.gameObject.SetActive(true);
-                Weapon we = WeaponController.Instance.GetWeapon(num);
-                durabilityBar.fillAmount = we.Durability/we.DurabilityMax;
+                Weapon weapon = WeaponController.Instance.GetWeapon(num);
+                durabilityBar.fillAmount = weapon.Durability/weapon.DurabilityMax;
             } else {
                 durabilityBar.gameObject.SetActive(false);
             }
@@ -332,9 +332,9 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
 
         // The weapon at currentWeaponId is the one enchanted. It goes back to full durability, is
         // flagged magic, and one crystal is consumed.
-        Weapon we = GameController.Instance.weaponController.weapons[GameController.Instance.weaponController.currentWeaponId];
-        we.Durability = we.DurabilityMax;
-        we.isMagicEnchanted = true;
+        Weapon weapon = GameController.Instance.weaponController.weapons[GameController.Instance.weaponController.currentWeaponId];
+        weapon.Durability = weapon.DurabilityMax;
+        weapon.isMagicEnchanted = true;
         GameController.Instance.ConsumeItem(ItemType.MagicCrystal);
 
         var invItem = InventoryEquipped.Instance.itemsDictionary.ElementAt(0);
@@ -346,8 +346,8 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
         InventoryBackpack.Instance.CheckAllCrystals();
 
         LANRIDORFlurry.Instance.pSetEventKeyVal("Use Item", type.ToString());
-        GameController.Instance.Equip(we.itemType);
-        print("cast spell on " + we.weaponName);
+        GameController.Instance.Equip(weapon.itemType);
+        print("cast spell on " + weapon.weaponName);
     }
 
 
@@ -355,9 +355,9 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
         if(itemStats.itemClass == ItemClass.Weapon){
             // Every weapon of this type is checked, so the last match decides whether the badge is
             // present. The badge is created once and placed at (21, -21) from the item's pivot.
-            foreach(Weapon we in GameController.Instance.weaponController.weapons){
-                if(we.itemType == type){
-                    if(we.isMagicEnchanted){
+            foreach(Weapon weapon in GameController.Instance.weaponController.weapons){
+                if(weapon.itemType == type){
+                    if(weapon.isMagicEnchanted){
                         if(crystalSprite == null){
                             crystalSprite = Instantiate(GameController.Instance.crystalSpritePrefab, Vector3.zero, Quaternion.identity);
                             crystalSprite.transform.SetParent(transform);

@@ -13,10 +13,10 @@ public class SpellWeaponParticles : MonoBehaviour {
 		}
 	}
 
-	public void ChangeWeaponTo(Weapon w) {
+	public void ChangeWeaponTo(Weapon weapon) {
 		bool shouldShow = SpellController.Instance.isEnchanted;
 
-		if (w.itemType == ItemType.Pistol) {
+		if (weapon.itemType == ItemType.Pistol) {
 			shouldShow = false;
 		}
 
@@ -28,14 +28,14 @@ public class SpellWeaponParticles : MonoBehaviour {
 
 		emission.enabled = shouldShow;
 
-		MeshFilter m = w.weaponObject.GetComponentInChildren<MeshFilter> ();
+		MeshFilter meshFilter = weapon.weaponObject.GetComponentInChildren<MeshFilter> ();
 
 		Mesh meshToUse;
 		// Skinned weapons lack a MeshFilter, so fall back to the skinned shared mesh.
-		if (!m) {
-			meshToUse = w.weaponObject.GetComponentInChildren<SkinnedMeshRenderer> ().sharedMesh;
+		if (!meshFilter) {
+			meshToUse = weapon.weaponObject.GetComponentInChildren<SkinnedMeshRenderer> ().sharedMesh;
 		} else {
-			meshToUse = m.sharedMesh;
+			meshToUse = meshFilter.sharedMesh;
 		}
 
 		var shape = ps.shape;
@@ -43,7 +43,7 @@ public class SpellWeaponParticles : MonoBehaviour {
 		// Fast-forwards 100 seconds so particles already cover the new mesh.
 		ps.Simulate (100f);
 
-		transform.SetParent (w.weaponObject.transform);
+		transform.SetParent (weapon.weaponObject.transform);
 
 		// Zero local transform aligns the emitter with the mesh it samples.
 		transform.localPosition = Vector3.zero;
