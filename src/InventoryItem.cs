@@ -341,7 +341,7 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
         // Hiding and reshowing the equipped item makes its OnEnable run again, which redraws the
         // durability bar and crystal badge for the new values.
         invItem.Value.gameObject.SetActive(false);
-        InventoryEquipped.Instance.itemsDictionary.ElementAt(0).Value.gameObject.SetActive(true);
+        invItem.Value.gameObject.SetActive(true);
 
         InventoryBackpack.Instance.CheckAllCrystals();
 

@@ -22,9 +22,8 @@ public partial class demoParticleControl : MonoBehaviour
         {
             // World z advances shootSpeed units per second: at 12 and 60 fps, that is 0.2 per
             // frame.
-            var newZ = transform.position.z + shootSpeed * Time.deltaTime;
-            var newPos = this.transform.position;
-            newPos.z = newZ;
+            var newPos = transform.position;
+            newPos.z += shootSpeed * Time.deltaTime;
             transform.position = newPos;
         }
     }
